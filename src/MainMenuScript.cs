@@ -37,7 +37,7 @@ public class MainMenuScript : MonoBehaviour
             // reset afterwards.
             PlayerPrefs.SetInt("TapChallengeHS", 0);
             PlayerPrefs.SetInt("TapChallengeTC", 0);
-            PlayerPrefs.SetInt("TapchallengeGP", 0);
+            PlayerPrefs.SetInt("TapChallengeGP", 0);
             PlayerPrefs.SetInt("GrabEmHS", 0);
             PlayerPrefs.SetInt("GrabEmCC", 0);
             PlayerPrefs.SetInt("GrabEmGP", 0);
@@ -47,7 +47,7 @@ public class MainMenuScript : MonoBehaviour
             PlayerPrefs.SetInt("BullseyeBlacks", 0);
             PlayerPrefs.SetInt("BullseyeBlues", 0);
             PlayerPrefs.SetInt("BullseyeReds", 0);
-            PlayerPrefs.SetInt("BullseyeYellow", 0);
+            PlayerPrefs.SetInt("BullseyeYellows", 0);
             PlayerPrefs.SetInt("WordHS", 0);
             PlayerPrefs.SetInt("WordTC", 0);
             PlayerPrefs.SetInt("WordGP", 0);
