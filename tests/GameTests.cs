@@ -34,6 +34,9 @@ public class GameTests
     // Catches that many coins in a round: coins are on screen a few seconds after each burst.
     static string Catch(int count) => "wait 3\n" + Times(count / 3, "tap coin") + "wait 5\n" + Times(count / 3, "tap coin") + "wait 5\n" + Times(count - count / 3 * 2, "tap coin");
 
+    // A Bullseye round with one hit of each ring, 5 + 10 + 20 + 40 = 75, played to its end.
+    const string OneOfEachRing = "tap bullseye\nwait 2.5\ntap black\ntap blue\nwait 2\ntap red\ntap yellow\nwait 30\n";
+
     [Fact]
     public void TheGameStartsAtTheMenuAndATapOnCoinStartsARound()
     {
@@ -93,7 +96,7 @@ public class GameTests
         Assert.Contains("title: Stats\nstatsText: Hold a challenge button", screens[1]);
         Assert.StartsWith("MainMenu ==", screens[2]);
 
-        (screens, _) = Play("tap bullseye\nwait 2.5\ntap black\ntap blue\nwait 2\ntap red\ntap yellow\nwait 30\nback\npress bullseye\nwait 2\nback\n");
+        (screens, _) = Play(OneOfEachRing + "back\npress bullseye\nwait 2\nback\n");
         Assert.Contains("Bullseyes Hit: 4 / High Score: 75 / Games Played: 1 /  / Blacks Hit: 1 / Blues Hit: 1 / Reds Hit: 1 / Bullseyes: 1", screens[11]);
         Assert.StartsWith("MainMenu ==", screens[12]);
     }
@@ -131,7 +134,7 @@ public class GameTests
     [Fact]
     public void ABullseyeRoundScoresEachRingAndTheNextStartsAtZero()
     {
-        var (screens, log) = Play("tap bullseye\nwait 2.5\ntap black\ntap blue\nwait 2\ntap red\ntap yellow\nwait 30\ntap again\nwait 31\ntap home\ntap leaderboards\n", "ann");
+        var (screens, log) = Play(OneOfEachRing + "tap again\nwait 31\ntap home\ntap leaderboards\n", "ann");
         Assert.Contains("scoreText: Score: 75\nAGText: Black hits: 1 / Blue hits: 1 / Red hits: 1 / Bullseyes: 1\nbuttons: again home\ntargets: 0", screens[8]);
         Assert.Equal(4, log.Split("Handheld.Vibrate").Length - 1);
         Assert.Contains("scoreText: Score: 0\nAGText: Black hits: 0 / Blue hits: 0 / Red hits: 0 / Bullseyes: 0", screens[10]);
