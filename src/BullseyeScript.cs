@@ -125,7 +125,7 @@ public class BullseyeScript : MonoBehaviour
             Debug.Log("Creating Bullseye");
             // Twice the canvas position is taken as the screen size. With a centre of (540, 960),
             // x falls in 30..1050 and y in 30..1440, leaving the top quarter clear.
-            GameObject newBullseye = Instantiate(bullseye, new Vector2(Random.Range(30, canvas.transform.position.x * 2 - 30), Random.Range(30, canvas.transform.position.y * 2 - canvas.transform.position.y / 2)), Quaternion.identity) as GameObject;
+            GameObject newBullseye = Instantiate(bullseye, new Vector2(Random.Range(30, canvas.transform.position.x * 2 - 30), Random.Range(30, canvas.transform.position.y * 2 - canvas.transform.position.y / 2)), Quaternion.identity);
 
             //Sets size
             newBullseye.GetComponent<RectTransform>().sizeDelta = new Vector2(canvas.GetComponent<RectTransform>().sizeDelta.x / 6, canvas.GetComponent<RectTransform>().sizeDelta.x / 6);

@@ -201,7 +201,7 @@ public class GrabEmScript : MonoBehaviour
             Debug.Log("Got here");
 
             //Strores a reference to a new game object
-            GameObject newCoin = Instantiate(coin, new Vector2(Random.Range(30, canvas.transform.position.x * 2 - 30), canvas.transform.position.y * 2 + canvas.GetComponent<RectTransform>().sizeDelta.x/8*3), Quaternion.identity) as GameObject;
+            GameObject newCoin = Instantiate(coin, new Vector2(Random.Range(30, canvas.transform.position.x * 2 - 30), canvas.transform.position.y * 2 + canvas.GetComponent<RectTransform>().sizeDelta.x/8*3), Quaternion.identity);
 
             //Sets size
             newCoin.GetComponent<RectTransform>().sizeDelta = new Vector2(canvas.GetComponent<RectTransform>().sizeDelta.x / 8, canvas.GetComponent<RectTransform>().sizeDelta.x / 8);
