@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: only the members the game's scripts call, plus Engine, the frame
-// loop that the player (example/) drives. It is not Unity; it runs the scripts as ../shared/PLAN.md says.
+// loop that the player (example/) drives. It is not Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
